@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BeerTransition : UITransitionBase {
+	void Awake(){
+		transitionType = UITransitionType.Cheer;
+		OnAwake ();
+	}
+
+
+	void Start () {
+		OnStart ();
+	}
+	
+}

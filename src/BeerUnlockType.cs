@@ -1,0 +1,7 @@
+public enum BeerUnlockType
+{
+    Unlocked,
+    Share,
+    Video,
+    UnlockOthers,
+}

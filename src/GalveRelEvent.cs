@@ -1,0 +1,22 @@
+public enum GalveRelEvent
+{
+    UI_UpdateFormContent,
+    GameStart,
+    GameRestart,
+    GameEnd,
+    GameEndArgs,
+    CameraBlurLevel,
+    JoyStickOnMove,
+    JoyStickOnUp,
+    Drunkiness,
+    Bottles,
+    MissProgress,
+    SelectBeer,
+    BeerUnlock,
+    SoundChange,
+    MusicChange,
+    TempStopMusic,
+    RecoverMusic,
+    BGChange,
+    BannerStateChange
+}

@@ -1,0 +1,6 @@
+public interface IGameCenter
+{
+    void Initial();
+    void SubmitScore(string leaderBoardID, long score);
+    void OpenLeaderBoard();
+}

@@ -1,0 +1,6 @@
+public enum IPhoneDeviceType
+{
+    IPad,
+    IPhone,
+    IPhoneX,
+}

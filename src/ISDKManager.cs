@@ -1,0 +1,4 @@
+public interface ISDKManager
+{
+    void Initial();
+}

@@ -1,0 +1,6 @@
+public enum InterstialAdsType
+{
+    Admob,
+    Vungle,
+    UnityAds,
+}

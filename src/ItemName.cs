@@ -1,0 +1,9 @@
+public enum ItemName
+{
+    Item1,
+    Item2,
+    Item3,
+    Item4,
+    Item5,
+    Item6,
+}

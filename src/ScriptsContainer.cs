@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ScriptsContainer : MonoBehaviour
+{
+    static bool setDontDestroy = false;
+
+    void Start()
+    {
+        if (!setDontDestroy)
+        {
+            DontDestroyOnLoad(gameObject);
+            setDontDestroy = true;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+public enum UIFormName
+{
+    None,
+    AlertForm,
+    TipsForm,
+    ToastForm,
+    MenuForm,
+    GamePlayForm,
+    GameEndForm,
+    RankForm,
+    GameShareForm,
+    ScoreShareForm,
+    BeerSelectForm,
+    LogoForm,
+    SettingForm,
+    ChannelForm,
+    AgreementForm
+}

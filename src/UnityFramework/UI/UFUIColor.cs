@@ -1,0 +1,13 @@
+namespace UnityFramework.UI
+{
+    public enum UFUIColor
+    {
+        red,
+        cyan,
+        white,
+        black,
+        orange,
+        purple,
+        yellow
+    }
+}

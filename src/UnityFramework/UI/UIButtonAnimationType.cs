@@ -1,0 +1,8 @@
+namespace UnityFramework.UI
+{
+    public enum UIButtonAnimationType
+    {        
+        None,
+        Yoyo
+    }
+}

@@ -1,0 +1,9 @@
+namespace UnityFramework.UI
+{ 
+    public enum UIFormAnimationMode
+    { 
+        Intact,
+        OpenOnly,
+        CloseOnly
+    }
+}

@@ -1,0 +1,10 @@
+namespace UnityFramework.UI
+{
+    public enum UIFormAnimationType
+    {
+        None,
+        Popup,
+        Slide,
+        Fade
+    }
+}

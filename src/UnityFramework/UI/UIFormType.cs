@@ -1,0 +1,10 @@
+namespace UnityFramework.UI
+{ 
+    public enum UIFormType
+    {
+        Normal,
+        Fixed,
+        Popup,
+        Toast
+    }
+}

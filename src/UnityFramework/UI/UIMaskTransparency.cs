@@ -1,0 +1,10 @@
+namespace UnityFramework.UI
+{ 
+    public enum UIMaskTransparency
+    {
+        Transparent,
+        Translucent,
+        Opaque,
+        None
+    }
+}

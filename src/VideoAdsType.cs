@@ -1,0 +1,5 @@
+public enum VideoAdsType
+{
+    Vungle,
+    UnityAds,
+}
