@@ -1,4 +1,3 @@
-using Assets.GalveRel.Script.Exhibition;
 using UnityEngine;
 
 public class CameraEffect : MonoBehaviour

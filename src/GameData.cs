@@ -160,12 +160,12 @@ public class GameData : UFSingleton<GameData> {
 	}
 
 	/// <summary>
-	/// Returns true when the beer is locked. Beers marked Freedom always count as unlocked. Other
+	/// Returns true when the beer is locked. Beers marked Unlocked always count as unlocked. Other
 	/// beers stay locked until their key "BeerLockState"+name holds 1; the key defaults to 0.
 	/// </summary>
 	public bool GetBeerLockState(BeerType beerType){
 		foreach(var bd in beerDataList){
-			if(bd.type == beerType && bd.unlockType == BeerUnlockType.Freedom){
+			if(bd.type == beerType && bd.unlockType == BeerUnlockType.Unlocked){
 				return false;
 			}
 		}
@@ -221,9 +221,9 @@ public class GameData : UFSingleton<GameData> {
 			arr = purchaseBtn_EN;
 		}
 		Sprite sp = null;
-		// Item0, Item2 and Item3 use sprite 0, Item4 and Item5 use sprite 1, Item6 uses sprite 2;
+		// Item1, Item2 and Item3 use sprite 0, Item4 and Item5 use sprite 1, Item6 uses sprite 2;
 		// any other item gets null.
-		if(itemName == ItemName.Item0 || itemName == ItemName.Item2 || itemName == ItemName.Item3){
+		if(itemName == ItemName.Item1 || itemName == ItemName.Item2 || itemName == ItemName.Item3){
 			sp = arr[0];
 		}else if (itemName == ItemName.Item4 || itemName == ItemName.Item5){
 			sp = arr[1];

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using cn.sharesdk.unity3d;
-using UnityFramework.Data;
 
 public class NewShareSDKManager : UFSingleton<NewShareSDKManager>
 {

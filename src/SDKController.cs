@@ -1,4 +1,3 @@
-using Assets.GalveRel.Script.Exhibition;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,6 +9,7 @@ public class SDKController : Singleton<SDKController>
     private UnityAdsManager _unityAds;
     private IRateManager _rate;
     private IGameCenter _gameCenter;
+    private IPurchasing _purchasing;
     public UmengSDKManager _umeng;
     
     
@@ -69,6 +69,14 @@ public class SDKController : Singleton<SDKController>
         _rate = rate.AddComponent<RateManagerAndroid>();
         DontDestroyOnLoad(rate);
 
+        GameObject purchasing = new GameObject("PurchasingManager");
+        _purchasing = purchasing.AddComponent<PurchasingManager>();
+        DontDestroyOnLoad(purchasing);
+
+        GameObject gameCenter = new GameObject("GameCenterManager");
+        _gameCenter = gameCenter.AddComponent<GameCenterManager>();
+        DontDestroyOnLoad(gameCenter);
+
         Initial();
 
 
@@ -84,6 +92,8 @@ public class SDKController : Singleton<SDKController>
 
         _umeng.Initial();
         _rate.Initial();
+        _purchasing.Initial();
+        _gameCenter.Initial();
 
 
     }
@@ -320,6 +330,7 @@ public class SDKController : Singleton<SDKController>
 
     public void PurchaseItem(ItemName itemName, Action<bool> callBack)
     {
+        _purchasing.OnPurchaseItem(ItemsData.itemsInfo[itemName].itemID, callBack);
     }
 
     public void Share(Action<bool> callBack, bool shareGame)
@@ -334,9 +345,15 @@ public class SDKController : Singleton<SDKController>
 
     public void ShowLeaderBoard()
     {
+        _gameCenter.OpenLeaderBoard();
     }
     public void ReportScore(string leaderBoardID, long score, Action<bool> callBack)
     {
+        _gameCenter.SubmitScore(leaderBoardID, score);
+        if (callBack != null)
+        {
+            callBack(true);
+        }
     }
 
     public void ShowInterAd_UnityAds()
@@ -381,9 +398,11 @@ public class SDKController : Singleton<SDKController>
 
     public void TempCloseAudio()
     {
+        UFEventCenter.BroadCast(GalveRelEvent.TempStopMusic);
     }
 
     public void RecoverAudio()
     {
+        UFEventCenter.BroadCast(GalveRelEvent.RecoverMusic);
     }
 }

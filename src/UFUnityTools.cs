@@ -13,6 +13,7 @@ using System.Text;
 using UnityEngine;
 using UnityFramework;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 
 public class UFUnityTools
 {
@@ -269,13 +270,13 @@ public class UFUnityTools
         DateTime datetime1 = DateTime.Now;
         DateTime datetime2 = System.DateTime.Now.AddDays(-1);      //昨天时间
         // Each date is moved back by its DayOfWeek number to the Sunday that starts its week. The
-        // result is true when today and yesterday share that Sunday, which holds on every day
-        // except Sunday.
+        // result is true when today and yesterday do not share that Sunday, which holds only on
+        // Sunday.
         DateTime week1 = datetime1.AddDays(-(int)datetime1.DayOfWeek).Date;
         DateTime week2 = datetime2.AddDays(-(int)datetime2.DayOfWeek).Date;
 
         bool isSameWeek = week1 == week2;
 
-        return isSameWeek;
+        return !isSameWeek;
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Umeng;
 using Umeng.GA;
-using Assets.GalveRel.Script.Exhibition;
 
 
 public class UmengSDKManager : MonoBehaviour, ISDKManager

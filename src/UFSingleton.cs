@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UFSingleton<T> : Singleton<T> where T : MonoBehaviour
+{
+}
