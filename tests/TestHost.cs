@@ -1,0 +1,62 @@
+// Test helper: a fresh engine for each test (src/ as Application.dataPath, a new temporary
+// persistent folder), frames run on demand, and script exceptions turned into failures.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class TestHost : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "beer-tests-" + Guid.NewGuid().ToString("N"));
+
+    public TestHost()
+    {
+        // A closed port on this machine: the parameter fetch fails at once unless a test serves one.
+        Environment.SetEnvironmentVariable("DGPARAMS_URL", "http://127.0.0.1:9/");
+        EngineHost.Reset(Path.Combine(Root, "src"), SaveDir);
+        UnityEngine.Random.InitState(1);
+    }
+
+    static string FindRoot()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(dir, "src", "Resources"))) dir = Path.GetDirectoryName(dir);
+        return dir;
+    }
+
+    /// <summary>Builds and loads the game's scene, as the example program does.</summary>
+    public static GameObject[] LoadGame()
+    {
+        GameObject[] roots = Scene.Build();
+        EngineHost.LoadScene(roots);
+        return roots;
+    }
+
+    public static void Frames(int count = 1)
+    {
+        for (int i = 0; i < count; i++) EngineHost.RunFrame(1f / 60f);
+    }
+
+    public static void Seconds(float seconds) { Frames((int)Math.Ceiling(seconds * 60 - 0.001)); }
+
+    public static GameObject Find(string path) { return EngineHost.Find(path); }
+
+    /// <summary>A new object with the given components, woken at once.</summary>
+    public static GameObject Make(string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    public virtual void Dispose()
+    {
+        Exception[] errors = EngineHost.errors.ToArray();
+        EngineHost.Quit();
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+        if (errors.Length > 0) throw new AggregateException("scripts threw", errors);
+    }
+}
