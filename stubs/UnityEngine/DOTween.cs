@@ -2,7 +2,6 @@
 // settings (ease, update time, loops, OnComplete), and the per-frame update the engine drives.
 using System;
 using System.Collections.Generic;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -206,13 +205,10 @@ namespace DG.Tweening
 
         // Called by the engine once a frame. Tweens created during this call (from an OnComplete)
         // are first moved on the next call. A tween whose target was destroyed is dropped without
-        // a callback. If a callback throws, the other tweens still move and the first exception
-        // is rethrown at the end.
+        // a callback. A callback that throws is logged, as a script's exception is.
         internal static void Update(float deltaTime, float unscaledDeltaTime)
         {
-            Tween[] tweens = active.ToArray();
-            ExceptionDispatchInfo firstError = null;
-            foreach (Tween tween in tweens)
+            foreach (Tween tween in active.ToArray())
             {
                 if (!active.Contains(tween))
                 {
@@ -229,25 +225,18 @@ namespace DG.Tweening
                     continue;
                 }
                 active.Remove(tween);
-                if (tween.onComplete == null)
-                {
-                    continue;
-                }
                 try
                 {
-                    tween.onComplete();
+                    if (tween.onComplete != null)
+                    {
+                        tween.onComplete();
+                    }
                 }
                 catch (Exception e)
                 {
-                    if (firstError == null)
-                    {
-                        firstError = ExceptionDispatchInfo.Capture(e);
-                    }
+                    EngineHost.errors.Add(e);
+                    Debug.LogError(e);
                 }
-            }
-            if (firstError != null)
-            {
-                firstError.Throw();
             }
         }
     }

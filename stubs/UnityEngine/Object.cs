@@ -57,8 +57,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
     }
 
     public sealed class GameObject : Object
@@ -186,7 +184,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }

@@ -33,7 +33,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Space, Escape, Return, L, T }
+    public enum KeyCode { Space, L, T }
 
     public static class Input
     {
@@ -75,7 +75,7 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Italian, Japanese, Korean, Spanish, Unknown
+        Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Italian, Japanese, Korean, Spanish
     }
 
     public static class Application
