@@ -1,7 +1,8 @@
 /*
  * Stand-in for Unity Ads' static Advertisement class. No ads are fetched: once initialized every
  * placement the game asks for is ready (a null id is the default placement), and showing one
- * prints it, is marked as showing while it runs, and reports Finished to the result callback.
+ * prints it, is marked as showing while it plays (until the next frame, as a real ad ends after
+ * the call that shows it), and then reports Finished to the result callback.
  */
 namespace UnityEngine.Advertisements
 {
@@ -35,21 +36,36 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions options)
         {
-            ShowResult result = ShowResult.Failed;
             if (IsReady(placementId))
             {
                 isShowing = true;
                 Debug.Log("[UnityAds] showing " + (placementId ?? "the default placement") + " of game " + gameId);
-                isShowing = false;
-                result = ShowResult.Finished;
+                new GameObject("UnityAdsPlayback").AddComponent<Playback>().options = options;
             }
             else
             {
                 Debug.Log("[UnityAds] cannot show " + (placementId ?? "the default placement") + ": not ready");
+                Answer(options, ShowResult.Failed);
             }
+        }
+
+        static void Answer(ShowOptions options, ShowResult result)
+        {
             if (options != null && options.resultCallback != null)
             {
                 options.resultCallback(result);
+            }
+        }
+
+        class Playback : MonoBehaviour
+        {
+            public ShowOptions options;
+
+            void Update()
+            {
+                Destroy(gameObject);
+                isShowing = false;
+                Answer(options, ShowResult.Finished);
             }
         }
     }

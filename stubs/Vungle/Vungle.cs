@@ -1,7 +1,8 @@
 /*
  * Stand-in for the Vungle plug-in's static Vungle class. No ads are fetched: loading a placement
  * given to init makes it available and reports it playable; playing an available placement uses
- * it up and reports it started, then finished with a completed view. A load that is asked for
+ * it up and reports it started, then, on the next frame (a real ad ends after the call that plays
+ * it), finished with a completed view. A load that is asked for
  * again from inside its own playable event is skipped, so handlers that load cannot loop.
  */
 using System;
@@ -80,9 +81,20 @@ public static class Vungle
         {
             onAdStartedEvent(placementId);
         }
-        if (onAdFinishedEvent != null)
+        new UnityEngine.GameObject("VunglePlayback").AddComponent<Playback>().placementId = placementId;
+    }
+
+    class Playback : UnityEngine.MonoBehaviour
+    {
+        public string placementId;
+
+        void Update()
         {
-            onAdFinishedEvent(placementId, new AdFinishedEventArgs { IsCompletedView = true });
+            Destroy(gameObject);
+            if (onAdFinishedEvent != null)
+            {
+                onAdFinishedEvent(placementId, new AdFinishedEventArgs { IsCompletedView = true });
+            }
         }
     }
 }
