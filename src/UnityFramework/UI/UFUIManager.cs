@@ -28,8 +28,7 @@ public class UFUIManager : UFSingleton<UFUIManager>
     public void ShowUIForm(UIFormName uiFormName)
     {
         UIFormBase uiForm;
-        bool cached = allForms.TryGetValue(uiFormName, out uiForm);
-        if (!cached)
+        if (!allForms.TryGetValue(uiFormName, out uiForm))
         {
             uiForm = Instantiate(Resources.Load<GameObject>(UFUIDefine.GetUIFormPath(uiFormName))).GetComponent<UIFormBase>();
             UITools.SetParent(uiForm.transform, containers[uiForm.uiFormType]);
@@ -43,7 +42,7 @@ public class UFUIManager : UFSingleton<UFUIManager>
             }
             popupStack.Add(uiForm);
         }
-        OpenUIForm(uiForm, !cached || UFUIDefine.PLAY_ANIMATION_ON_REDISPLAY);
+        OpenUIForm(uiForm, true);
     }
 
     /// <summary>
