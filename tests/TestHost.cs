@@ -2,6 +2,7 @@
 // persistent folder), frames run on demand, and script exceptions turned into failures.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,8 @@ public class TestHost : IDisposable
         Environment.SetEnvironmentVariable("DGPARAMS_URL", "http://127.0.0.1:9/");
         EngineHost.Reset(Path.Combine(Root, "src"), SaveDir);
         UnityEngine.Random.InitState(1);
+        // Each test is a new launch of the game: statics kept for the process start over.
+        typeof(AdMobSDKManagerAndroid).GetField("alreadyInitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     static string FindRoot()

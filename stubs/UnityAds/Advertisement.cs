@@ -67,6 +67,12 @@ namespace UnityEngine.Advertisements
                 isShowing = false;
                 Answer(options, ShowResult.Finished);
             }
+
+            // An ad torn down with the scene ends too.
+            void OnDestroy()
+            {
+                isShowing = false;
+            }
         }
     }
 }
