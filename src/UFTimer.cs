@@ -233,7 +233,7 @@ public class UFTimer {
         data.startTime = Time.time;
         data.currentTime = Time.time;
         data.endTime = Time.time + data.duration;
-        data.loopTimes--;
+        if (data.loopTimes != -1) data.loopTimes--;
 
         if (onStart != null)
         {
