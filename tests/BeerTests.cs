@@ -53,7 +53,7 @@ public class BeerTests : TestHost
             Bar.Data.SetBestScore(5);
             Bar.Data.SetBestScore(3);
             Assert.Equal(5, Bar.Data.GetBestScore());
-            string log = Bar.Log(() =>
+            string log = Printed(() =>
             {
                 Bar.Miss();
                 Bar.Miss();
@@ -106,7 +106,7 @@ public class BeerTests : TestHost
         CutoffMeter meter = Find("CutoffMeter").GetComponent<CutoffMeter>();
         meter.Miss();
         meter.Miss();
-        string log = Bar.Log(meter.HideBartenderText);
+        string log = Printed(meter.HideBartenderText);
         Assert.DoesNotContain("plays Lose", log);
         Assert.False(Find("EndGamePanel").activeSelf);
     }

@@ -69,23 +69,6 @@ static class Bar
         Transform content = TestHost.Find("RootCanvas/Popup/BeerSelectForm(Clone)/Content").transform;
         return Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).GetComponent<BeerUnit>()).ToArray();
     }
-
-    /// <summary>What the game prints while the action runs.</summary>
-    public static string Log(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
 }
 
 public class PlayingTests : TestHost
@@ -158,7 +141,7 @@ public class PlayingTests : TestHost
         Bar.StartRound();
         UFEventCenter.BroadCast(GalveRelEvent.SelectBeer, Bar.Data.beerDataList[0]);
         Player hand = Bar.Hand;
-        string log = Bar.Log(Bar.Grab);
+        string log = Printed(Bar.Grab);
         Assert.Contains("[Audio] Hand plays Grab", log);
         Assert.Equal("You Finished 1 Drinks", Bar.Text("ScoreText"));
         Assert.Equal("1", Bar.Text("BottleScoreText"));
@@ -177,7 +160,7 @@ public class PlayingTests : TestHost
         Bar.StartRound();
         Bar.Grab();
         Seconds(1.2f);
-        string log = Bar.Log(() =>
+        string log = Printed(() =>
         {
             Bar.Miss();
             Bar.Miss();
@@ -249,7 +232,7 @@ public class PlayingTests : TestHost
         units[2].shareButton.onClick.Invoke();
         Assert.False(Bar.Data.GetBeerLockState(BeerType.Beer3));
         Assert.True(File.Exists(Path.Combine(SaveDir, "ShareImage.png")));
-        string log = Bar.Log(() => units[3].purchaseButton.onClick.Invoke());
+        string log = Printed(() => units[3].purchaseButton.onClick.Invoke());
         Assert.Contains("purchase of beer4", log);
         Assert.True(Bar.Data.GetBeerLockState(BeerType.Beer4));
         Assert.True(units[3].lockIcon.activeSelf);
@@ -293,7 +276,7 @@ public class PlayingTests : TestHost
         Bar.Launch();
         Frames(1);
         AudioManager audio = UFSingleton<AudioManager>.Instance;
-        string log = Bar.Log(() =>
+        string log = Printed(() =>
         {
             audio.PlayAudio("OnClick");
             audio.PlayAudio("Nope");
@@ -338,7 +321,7 @@ public class PlayingTests : TestHost
         Assert.Equal(34f, meter.Slider.value);
         meter.Miss();
         meter.Miss();
-        string log = Bar.Log(meter.HideBartenderText);
+        string log = Printed(meter.HideBartenderText);
         Assert.False(animator.GetBool("Visible"));
         Assert.Contains("[Audio] CutoffMeter plays Lose", log);
         Assert.True(Find("EndGamePanel").activeSelf);

@@ -83,22 +83,6 @@ public class ServiceTests : TestHost
         return Fetched(Make("Params", typeof(DGParamManager)).GetComponent<DGParamManager>());
     }
 
-    static string Printed(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return writer.ToString();
-    }
-
     static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
 
     static SDKController Sdk()

@@ -45,6 +45,23 @@ public class TestHost : IDisposable
 
     public static void Seconds(float seconds) { Frames((int)Math.Ceiling(seconds * 60 - 0.001)); }
 
+    /// <summary>What the game prints while the action runs.</summary>
+    public static string Printed(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return output.ToString();
+    }
+
     public static GameObject Find(string path) { return EngineHost.Find(path); }
 
     /// <summary>A new object with the given components, woken at once.</summary>

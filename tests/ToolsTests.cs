@@ -16,22 +16,6 @@ using Xunit;
 
 public class ToolsTests : TestHost
 {
-    static string Printed(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return output.ToString();
-    }
-
     // Job 30
     [Fact]
     public void UnityToolsFindToggleDestroyAndDescribeDevice()
