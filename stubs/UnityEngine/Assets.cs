@@ -185,13 +185,12 @@ namespace UnityEngine
         public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
+    // No shader runs, so its values go nowhere.
     public class Material : Object
     {
-        [NonSerialized] Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-
         public Material(Shader shader) { name = shader.name; }
 
-        public void SetVector(string name, Vector4 value) { vectors[name] = value; }
+        public void SetVector(string name, Vector4 value) { }
     }
 
     public enum RenderTextureFormat { ARGB32, Default }
