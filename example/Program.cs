@@ -21,7 +21,7 @@ static class Program
 
     static void Main(string[] args)
     {
-        string root = args.Length > 0 ? args[0] : FindRoot();
+        string root = args.Length > 0 ? args[0] : Scene.FindRoot();
         string save = args.Length > 1 ? args[1] : Path.Combine(root, "example", "save");
         EngineHost.Reset(Path.Combine(root, "src"), save);
         EngineHost.LoadScene(Scene.Build());
@@ -60,13 +60,6 @@ static class Program
             EngineHost.RunFrame(Frame);
         }
         EngineHost.Quit();
-    }
-
-    static string FindRoot()
-    {
-        string dir = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(dir, "src", "Resources"))) dir = Path.GetDirectoryName(dir);
-        return dir;
     }
 
     static void Command(string[] words)

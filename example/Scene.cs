@@ -3,6 +3,7 @@
 // placeholders.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using cn.sharesdk.unity3d;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,6 +11,14 @@ using UnityFramework.UI;
 
 static class Scene
 {
+    // The checkout: the first folder up from the program that holds src/Resources.
+    public static string FindRoot()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(dir, "src", "Resources"))) dir = Path.GetDirectoryName(dir);
+        return dir;
+    }
+
     // Roots are built inactive, so that no Awake runs before the scene is loaded whole.
     static GameObject Make(string name, Transform parent, params Type[] components)
     {

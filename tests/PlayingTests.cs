@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,18 +19,9 @@ static class Bar
 
     public static string Text(string path) { return TestHost.Find(path).GetComponent<Text>().text; }
 
-    /// <summary>Loads the game and runs frames until the online parameter fetch has answered, as it
-    /// does well within the game's first 3 s in real time (frames here run far faster than that).</summary>
-    public static void Launch()
-    {
-        TestHost.LoadGame();
-        FieldInfo fetched = typeof(DGParamManager).GetField("paramsData", BindingFlags.NonPublic | BindingFlags.Instance);
-        for (int i = 0; i < 100 && fetched.GetValue(Singleton<DGParamManager>.Instance) == null; i++)
-        {
-            Thread.Sleep(10);
-            TestHost.Frames(1);
-        }
-    }
+    /// <summary>Loads the game and waits for the online parameter fetch to answer, as it does well
+    /// within the game's first 3 s.</summary>
+    public static void Launch() { TestHost.Fetched(TestHost.LoadGame()[0].GetComponent<DGParamManager>()); }
 
     /// <summary>Launches the game and taps Start.</summary>
     public static void StartRound()

@@ -2,11 +2,9 @@
 // leaderboard, items config.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -59,21 +57,6 @@ public class ServiceTests : TestHost
         {
             listener.Close();
         }
-    }
-
-    /// <summary>Runs frames that take no game time until the manager's reply has reached the main
-    /// thread (at most 5 s): the reply comes before SDKController reads it, 3 s in.</summary>
-    static DGParamManager Fetched(DGParamManager manager)
-    {
-        FieldInfo data = typeof(DGParamManager).GetField("paramsData", BindingFlags.NonPublic | BindingFlags.Instance);
-        Stopwatch watch = Stopwatch.StartNew();
-        while (data.GetValue(manager) == null)
-        {
-            Assert.True(watch.ElapsedMilliseconds < 5000, "the parameters never arrived");
-            EngineHost.RunFrame(0f);
-            Thread.Sleep(2);
-        }
-        return manager;
     }
 
     /// <summary>A DGParamManager made on its own (with the main-thread queue), its reply arrived.</summary>

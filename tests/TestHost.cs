@@ -1,8 +1,10 @@
 // Test helper: a fresh engine for each test (src/ as Application.dataPath, a new temporary
 // persistent folder), frames run on demand, and script exceptions turned into failures.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +12,7 @@ using Xunit;
 
 public class TestHost : IDisposable
 {
-    public static readonly string Root = FindRoot();
+    public static readonly string Root = Scene.FindRoot();
     public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "beer-tests-" + Guid.NewGuid().ToString("N"));
 
     public TestHost()
@@ -23,19 +25,27 @@ public class TestHost : IDisposable
         typeof(AdMobSDKManagerAndroid).GetField("alreadyInitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
-    static string FindRoot()
-    {
-        string dir = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(dir, "src", "Resources"))) dir = Path.GetDirectoryName(dir);
-        return dir;
-    }
-
     /// <summary>Builds and loads the game's scene, as the example program does.</summary>
     public static GameObject[] LoadGame()
     {
         GameObject[] roots = Scene.Build();
         EngineHost.LoadScene(roots);
         return roots;
+    }
+
+    /// <summary>Runs frames that take no game time until the manager's reply has reached the main
+    /// thread (at most 5 s): the reply comes before SDKController reads it, 3 s in.</summary>
+    public static DGParamManager Fetched(DGParamManager manager)
+    {
+        FieldInfo data = typeof(DGParamManager).GetField("paramsData", BindingFlags.NonPublic | BindingFlags.Instance);
+        Stopwatch watch = Stopwatch.StartNew();
+        while (data.GetValue(manager) == null)
+        {
+            Assert.True(watch.ElapsedMilliseconds < 5000, "the parameters never arrived");
+            EngineHost.RunFrame(0f);
+            Thread.Sleep(2);
+        }
+        return manager;
     }
 
     public static void Frames(int count = 1)
