@@ -98,6 +98,13 @@ public class FrameworkTests : TestHost
             Assert.Equal(Vector3.zero, under.transform.localScale); // its open animation restarts
             Seconds(0.5f);
             Assert.Equal(Vector3.one, under.transform.localScale);
+
+            ui.ShowUIForm(UIFormName.SettingForm); // shown again: it moves to the top, not on the stack twice
+            ui.CloseUIForm();
+            Seconds(0.5f);
+            ui.ShowUIForm(UIFormName.ChannelForm);
+            ui.CloseUIForm();
+            Assert.False(under.gameObject.activeSelf);
         }
         finally
         {

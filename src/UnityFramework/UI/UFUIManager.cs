@@ -40,6 +40,7 @@ public class UFUIManager : UFSingleton<UFUIManager>
             {
                 popupStack[popupStack.Count - 1].gameObject.SetActive(false);
             }
+            popupStack.Remove(uiForm);
             popupStack.Add(uiForm);
         }
         OpenUIForm(uiForm, true);
