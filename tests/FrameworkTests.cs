@@ -340,12 +340,12 @@ public class FrameworkTests : TestHost
     const string Table = "<root><Language id=\"en\"><Hello>Hello</Hello><Two>one\\ntwo</Two></Language>"
         + "<Language id=\"zh\"><Hello>你好</Hello></Language></root>";
 
-    static UFLocalization MakeLocalization()
+    static UFLocalization MakeLocalization(TextAsset table = null)
     {
         GameObject go = new GameObject("Localization");
         go.SetActive(false);
         UFLocalization loc = go.AddComponent<UFLocalization>();
-        loc.localization = new TextAsset(Table);
+        loc.localization = table ?? new TextAsset(Table);
         loc.chineseFont = new Font();
         go.SetActive(true);
         return loc;
@@ -371,6 +371,8 @@ public class FrameworkTests : TestHost
         {
             UFLocalization.OnGetSystemLanguage -= listener;
         }
+        EngineHost.SetLanguage(SystemLanguage.Japanese);
+        Assert.Equal("Start", MakeLocalization(Resources.Load<TextAsset>("Localization")).GetLocalizationText("Start"));
     }
 
     [Fact]
