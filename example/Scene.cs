@@ -147,6 +147,7 @@ static class Scene
         player.GrabOutline = Make("GrabOutline", hand.transform);
         player.DrunkMovementFrequency = 0.5f;
         player.InputMoveSpeed = 3;
+        player.currentBeerDegree = 3; // Beer1's, the beer unlocked from the start
         player.BottleSpawn = spawn.transform;
         player.HandSprite = Art("Hand");
         player.HandMissSprite = Art("HandMiss");

@@ -128,7 +128,6 @@ public class PlayingTests : TestHost
     public void ReleaseOverBottleCountsADrink() // Job 4
     {
         Bar.StartRound();
-        UFEventCenter.BroadCast(GalveRelEvent.SelectBeer, Bar.Data.beerDataList[0]);
         Player hand = Bar.Hand;
         string log = Printed(Bar.Grab);
         Assert.Contains("[Audio] Hand plays Grab", log);
