@@ -199,6 +199,7 @@ public class PlayingTests : TestHost
         Assert.Equal(7, units.Length);
         units[1].selectButton.onClick.Invoke();
         Assert.Null(Bar.Data.selectedBeer);
+        Bar.Hand.currentBeerDegree = 0; // the scene starts it at Beer1's degree
         units[0].selectButton.onClick.Invoke();
         Assert.Same(Bar.Data.beerDataList[0], Bar.Data.selectedBeer);
         Assert.Equal(3f, Bar.Hand.currentBeerDegree);
