@@ -16,6 +16,7 @@ public class AdMobSDKManagerAndroid : MonoBehaviour,IAdMobSDKManager
 
     Admob ad;
     bool bannerIsLoaded;
+    Action interCallback;
 
     public bool interAdsLoaded
     {
@@ -71,6 +72,7 @@ public class AdMobSDKManagerAndroid : MonoBehaviour,IAdMobSDKManager
     public void ShowAd_Inter(Action callback = null)
     {
         SDKController.SDKLog("调用显示插屏", SDKName.Admob);
+        interCallback = callback;
         //显示插屏
         if (ad.isInterstitialReady())
         {
@@ -99,6 +101,21 @@ public class AdMobSDKManagerAndroid : MonoBehaviour,IAdMobSDKManager
     void onInterstitialEvent(string eventName, string msg)
     {
         SDKController.SDKLog("插屏 " + eventName + " " + msg, SDKName.Admob);
+
+        if (eventName == AdmobEvent.onAdClosed)
+        {
+            Action callback = interCallback;
+            interCallback = null;
+            if (callback != null)
+            {
+                callback();
+            }
+            if (onInterCloseEvent != null)
+            {
+                onInterCloseEvent(true);
+            }
+            ad.loadInterstitial();   //关闭后加载下一个插屏
+        }
     }
 
     /// <summary>
@@ -112,7 +129,7 @@ public class AdMobSDKManagerAndroid : MonoBehaviour,IAdMobSDKManager
         {
             bannerIsLoaded = true;
         }
-        else
+        else if (eventName == AdmobEvent.onAdFailedToLoad)
         {
             bannerIsLoaded = false;
         }

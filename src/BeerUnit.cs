@@ -31,7 +31,10 @@ public class BeerUnit : MonoBehaviour
         unlockButton.onClick.AddListener(()=> {
             UFSingleton<AudioManager>.Instance.PlayAudio("OnClick");
             Singleton<SDKController>.Instance.ShowVideoAds((isSuccess) => {
-                UFSingleton<GameData>.Instance.UnlockBeer(beerData.type, true);
+                if (isSuccess)
+                {
+                    UFSingleton<GameData>.Instance.UnlockBeer(beerData.type, true);
+                }
             }, false);
         });
 

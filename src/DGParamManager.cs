@@ -3,7 +3,8 @@
  * DGParamsType names. Awake starts an async HTTP GET. The callback moves to the main thread and
  * parses the JSON with LitJson, and a good result is cached in PlayerPrefs. An empty reply or a
  * parse error falls back to the cached copy, and built-in defaults are used if nothing usable
- * comes back. Lookups read paramsData, which is assigned only when that callback runs.
+ * comes back. Lookups read paramsData, which is assigned only when that callback runs; until then
+ * they return the caller's default.
  */
 using LitJson;
 using UF;
@@ -93,7 +94,11 @@ public class DGParamManager : Singleton<DGParamManager>
     public string GetParam(DGParamsType pType, string defaultVal = "")
     {
         // Linear scan by enum name: the first matching entry wins, and defaultVal is returned when
-        // the name is absent.
+        // the name is absent, or when the reply has not arrived yet.
+        if (paramsData == null)
+        {
+            return defaultVal;
+        }
         foreach (var item in paramsData.dataList)
         {
             if (item.name == pType.ToString())
@@ -107,6 +112,10 @@ public class DGParamManager : Singleton<DGParamManager>
     public int GetParam_Int(DGParamsType pType, int defaultVal = -1)
     {
         int intValue;
+        if (paramsData == null)
+        {
+            return defaultVal;
+        }
         foreach (var item in paramsData.dataList)
         {
             if (item.name == pType.ToString())

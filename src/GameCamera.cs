@@ -21,7 +21,7 @@ public class GameCamera : MonoBehaviour {
 		this.player = GameObject.FindObjectOfType<Player>();
 	}
 	void Start () {
-		targetDrunkPosition = Vector3.zero;
+		targetDrunkPosition = new Vector3(0f, 0f, -10f);
 		this.lastDrunkMovementChange = (float)Time.time;
 		this.lastDrunkRotationChange = (float)Time.time;
 		this.targetDrunkAngle = 0f;
@@ -54,7 +54,7 @@ public class GameCamera : MonoBehaviour {
 		}
 		else
 		{
-			this.targetDrunkPosition = Vector3.zero;
+			this.targetDrunkPosition = new Vector3(0f, 0f, -10f);
 			this.targetDrunkAngle = 0f;
 		}
 

@@ -44,6 +44,8 @@ public class HttpUtils : MonoBehaviour {
 			Stream responseStream = WebRes.GetResponseStream();    
 			StreamReader reader = new StreamReader(responseStream, Encoding.GetEncoding("utf-8"));
 			resultStr = reader.ReadToEnd();
+			reader.Close();
+			WebRes.Close();
 		}catch{
 			Debug.LogError("网络异常(HttpGet)");
 		}
@@ -71,6 +73,7 @@ public class HttpUtils : MonoBehaviour {
 			Stream upload = request.GetRequestStream();
 			//将数据写入流（上传数据）
 			upload.Write(bts, 0, bts.Length);
+			upload.Close();
 			//获取服务器返回信息
 			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 			//获取响应流
@@ -79,6 +82,7 @@ public class HttpUtils : MonoBehaviour {
 			resultStr = reader.ReadToEnd();
 			reader.Close();
 			receive.Close();
+			response.Close();
 		}catch{
 			Debug.LogError("网络异常(HttpPost_Dic)");
 		}
@@ -102,6 +106,8 @@ public class HttpUtils : MonoBehaviour {
 				Stream responseStream = WebRes.GetResponseStream();    
 				StreamReader reader = new StreamReader(responseStream, Encoding.GetEncoding("utf-8"));
 				resultStr = reader.ReadToEnd();
+				reader.Close();
+				WebRes.Close();
 			}catch{
 				Debug.LogError("网络异常(HttpGet)");
 			}
@@ -120,7 +126,7 @@ public class HttpUtils : MonoBehaviour {
 			} else {
 				firstTime = true;
 			}
-			str += (kvp.Key + "=" + kvp.Value);
+			str += (Uri.EscapeDataString(kvp.Key) + "=" + Uri.EscapeDataString(kvp.Value));
 		}
 		return str;
 	}

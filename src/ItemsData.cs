@@ -41,7 +41,7 @@ public class ItemsData : MonoBehaviour {
 				_displayName =  xe.SelectSingleNode ("DisplayName").FirstChild.Value;
 			}
 			int _currencyNumber = int.Parse(xe.SelectSingleNode ("CurrencyNumber").FirstChild.Value);
-			double _price = double.Parse(xe.SelectSingleNode ("Price").FirstChild.Value);
+			double _price = double.Parse(xe.SelectSingleNode ("Price").FirstChild.Value, System.Globalization.CultureInfo.InvariantCulture);
 			string _description = string.Empty;
 			if (xe.SelectSingleNode ("Description").FirstChild != null) {
 				_description = xe.SelectSingleNode ("Description").FirstChild.Value;

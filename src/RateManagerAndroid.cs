@@ -40,7 +40,6 @@ public class RateManagerAndroid : MonoBehaviour, IRateManager
 
         DateTime date = System.DateTime.Today;	
         var times = PlayerPrefs.GetInt("ShowRateTimes"+date, 0);
-        OnShowRate();
         if (times < SDKData.SHOW_RATE_TIME_EVERYDAY)
         {
             return true;
@@ -61,6 +60,7 @@ public class RateManagerAndroid : MonoBehaviour, IRateManager
     public void Rate(Action<bool> callback)
     {
         onRateEvent = callback;
+        OnShowRate();
         
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");

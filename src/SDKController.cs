@@ -18,8 +18,8 @@ public class SDKController : Singleton<SDKController>
     public bool showBanner;
     public int interCount;
 
-    private Dictionary<VideoAdsType, int> videoChance;
-    private Dictionary<InterstialAdsType, int> interstitialChance;
+    private Dictionary<VideoAdsType, int> videoChance = new Dictionary<VideoAdsType, int>();
+    private Dictionary<InterstialAdsType, int> interstitialChance = new Dictionary<InterstialAdsType, int>();
 
     public TextAsset itemDataText;
 
@@ -155,6 +155,10 @@ public class SDKController : Singleton<SDKController>
 
         if (canShow == false)
         {
+            if (callback != null)
+            {
+                callback(false);
+            }
             return;
         }
         bool vungleReady = _vungle.AdsVideoIsAvailable();
@@ -194,6 +198,11 @@ public class SDKController : Singleton<SDKController>
             else
             {
                 _unityAds.Initial();
+            }
+
+            if (!vungleReady && !unityReady && callback != null)
+            {
+                callback(false);
             }
         }
     }

@@ -103,6 +103,10 @@ public class UnityAdsManager : MonoBehaviour, ISDKManager
             Advertisement.Show(zoneId, options);
             Singleton<SDKController>.Instance.TempCloseAudio();
         }
+        else if (callBack != null)
+        {
+            callBack(false);
+        }
     }
 
     /// <summary>

@@ -37,6 +37,10 @@ public class VungleSDKManager : MonoBehaviour, ISDKManager
             Vungle.playAd(SDKData.placementsID[0]);
             Singleton<SDKController>.Instance.TempCloseAudio();
         }
+        else if (callBack != null)
+        {
+            callBack(false);
+        }
     }
 
     public void PlayInterAd(Action callBack = null)

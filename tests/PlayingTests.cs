@@ -184,6 +184,8 @@ public class PlayingTests : TestHost
         float half = Vector2.Distance(Camera.main.ViewportToWorldPoint(new Vector2(0, 0)), Camera.main.ViewportToWorldPoint(new Vector2(1, 0))) / 2;
         Assert.Equal(-half - 0.5f, shake.LeftBound.transform.localPosition.x, 3);
         Assert.Equal(half + 0.5f, shake.RightBound.transform.localPosition.x, 3);
+        Bar.Miss(); // the hand is not ready for a moment: the camera settles back, still at z -10
+        Assert.Equal(-10f, camera.transform.position.z, 3);
         UFEventCenter.BroadCast<int>(GalveRelEvent.CameraBlurLevel, 3);
         Assert.Equal(3, effect.iteration);
         UFEventCenter.BroadCast(GalveRelEvent.GameEnd);
@@ -212,8 +214,12 @@ public class PlayingTests : TestHost
     public void BeersUnlockByVideoAndShareButNotUnpaid() // Job 8
     {
         Bar.Launch();
-        Seconds(3.1f);
+        Seconds(1);
         BeerUnit[] units = Bar.OpenBeers();
+        units[1].unlockButton.onClick.Invoke(); // no video before the ad parameters are read, 3 s in
+        Frames(2);
+        Assert.True(Bar.Data.GetBeerLockState(BeerType.Beer2));
+        Seconds(2.1f);
         units[1].unlockButton.onClick.Invoke();
         Frames(2);
         Assert.False(Bar.Data.GetBeerLockState(BeerType.Beer2));

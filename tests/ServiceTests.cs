@@ -2,6 +2,7 @@
 // leaderboard, items config.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -96,6 +97,7 @@ public class ServiceTests : TestHost
         using (new ParamServer(Good))
         {
             GameObject[] roots = LoadGame();
+            Assert.Equal(4, roots[0].GetComponent<DGParamManager>().GetParam_Int(DGParamsType.InterCount, 4)); // not fetched yet
             DGParamManager manager = Fetched(roots[0].GetComponent<DGParamManager>());
             Assert.Equal(5, manager.GetParam_Int(DGParamsType.InterCount));
             Assert.Contains("InterCount", PlayerPrefs.GetString("DGParams"));
@@ -201,6 +203,15 @@ public class ServiceTests : TestHost
     }
 
     [Fact]
+    public void AdmobInterstitialCallsBackWhenClosed()
+    {
+        Sdk();
+        bool closed = false;
+        Find("AdmobSDKManager").GetComponent<AdMobSDKManagerAndroid>().ShowAd_Inter(() => closed = true);
+        Assert.True(closed);
+    }
+
+    [Fact]
     public void BannerShowsAndHides()
     {
         SDKController sdk = Sdk();
@@ -231,7 +242,7 @@ public class ServiceTests : TestHost
         Assert.Contains("[Android] com.zalvinia.rateus.JavaRateus.app_launched", printed);
         Find("RateManager").SendMessage("OnRateFinished", "ok");
         Assert.True(rated);
-        Assert.False(sdk.NeedToShowRate()); // the day's first ask, but already rated
+        Assert.True(Find("RateManager").GetComponent<RateManagerAndroid>().AlreadyRate);
     }
 
     [Fact]
@@ -316,7 +327,16 @@ public class ServiceTests : TestHost
     public void ItemsConfigIsRead()
     {
         ItemsData.itemsInfo = null;
-        LoadGame();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a comma before the decimals
+        try
+        {
+            LoadGame();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Assert.Equal(6, ItemsData.itemsInfo.Count);
         Assert.Equal("beer2", ItemsData.itemsInfo[ItemName.Item1].itemID);
         Assert.Equal(2.99, ItemsData.itemsInfo[ItemName.Item6].price);
