@@ -97,12 +97,12 @@ public class MathTools
         {
             array[i] = start + i;
         }
-        // Each pass swaps a random index with its mirror index from the end, and swaps only
-        // exchange values, so the result stays a permutation of start..start+length-1.
+        // Each pass swaps index i with a random index from i on, and swaps only exchange values,
+        // so the result is a random permutation of start..start+length-1.
         for (int i = 0; i < array.Length; i++)
         {
-            int rIndex = Random.Range(0, array.Length);
-            Swap(array, rIndex, array.Length-1-rIndex);
+            int rIndex = Random.Range(i, array.Length);
+            Swap(array, i, rIndex);
         }
         return array;
     }

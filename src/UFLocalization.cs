@@ -86,12 +86,18 @@ public class UFLocalization : UFSingleton<UFLocalization>
     public string GetLocalizationText(string localization_id)
     {
         string returnData = string.Empty;
-        localizationDic[curLanguage].TryGetValue(localization_id, out returnData);
+        Dictionary<string, string> row;
+        // An id with no row reads as an empty row, so it is logged below as missing.
+        if (!localizationDic.TryGetValue(localization_id, out row))
+        {
+            row = new Dictionary<string, string>();
+        }
+        row.TryGetValue(curLanguage, out returnData);
         // Null and empty are treated alike, so a row with an empty element for a language counts
         // as missing for it.
         if (returnData == null || returnData == string.Empty)
         {
-            localizationDic["en"].TryGetValue(localization_id, out returnData);
+            row.TryGetValue("en", out returnData);
         }
         if (returnData == null || returnData == string.Empty)
         {

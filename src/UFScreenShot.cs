@@ -37,6 +37,12 @@ public class UFScreenShot : UFSingleton<UFScreenShot> {
         
         tex.ReadPixels(new Rect(rect.x*Screen.width, rect.y*Screen.height, width, height), 0, 0);
         tex.Apply();
+        // The previous capture is replaced, so its texture and sprite are freed.
+        if (texture != null)
+        {
+            Destroy(lastScreenShot);
+            Destroy(texture);
+        }
         texture = tex;
         lastScreenShot = Sprite.Create(tex , new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
         {

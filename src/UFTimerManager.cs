@@ -42,7 +42,12 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
     {
         UFTimer uftimer = new UFTimer(timerName, duration, _loopTimes, temperary, _countFirstTime, _autoNextLoop, _ignoreTimeScale);
         // When the name is already registered, the new timer is returned but not added, so Update
-        // keeps ticking the one registered first.
+        // keeps ticking the one registered first. A timer removed earlier in the frame gives way
+        // to the new one at once.
+        if (toRemovedList.RemoveAll(name => name == timerName) > 0)
+        {
+            timerList.Remove(timerName);
+        }
         if (!timerList.ContainsKey(timerName))
         {
             timerList.Add(timerName, uftimer);
@@ -60,6 +65,10 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
         {
             uftimer.data = timersData.timersDic[uftimer.data.timerName.ToString()];
             timersData.timersDic.Remove(uftimer.data.timerName.ToString());
+        }
+        if (toRemovedList.RemoveAll(name => name == timerName) > 0)
+        {
+            timerList.Remove(timerName);
         }
         if (!timerList.ContainsKey(timerName))
         {

@@ -14,12 +14,12 @@ public abstract class UITransitionBase : MonoBehaviour
     private void Awake()
     {
         OnAwake();
+        Initial();
     }
 
     private void Start()
     {
         OnStart();
-        Initial();
     }
     
     void Initial()

@@ -228,7 +228,7 @@ public class FrameworkTests : TestHost
         Assert.Equal(new Vector2(1920, 1920), rect.sizeDelta);
         rect.sizeDelta = new Vector2(1000, 1000);
         UITools.ExpandToFullScreen(rect);
-        Assert.Equal(new Vector2(1080, 1080), rect.sizeDelta);
+        Assert.Equal(new Vector2(1920, 1920), rect.sizeDelta); // covers the canvas: no black edge
     }
 
     // Job 26
@@ -249,6 +249,11 @@ public class FrameworkTests : TestHost
         timers.RemoveTimer("t");
         Frames(1);
         Assert.Null(timers.GetTimer("t"));
+        timers.CreateTimer("t", 1);
+        timers.RemoveTimer("t");
+        UFTimer again = timers.CreateTimer("t", 1); // a restart within one frame
+        Frames(1);
+        Assert.Same(again, timers.GetTimer("t"));
     }
 
     [Fact]
@@ -337,8 +342,8 @@ public class FrameworkTests : TestHost
         Assert.Equal(6, Find("ObjectsContainer").transform.childCount);
     }
 
-    const string Table = "<root><Language id=\"en\"><Hello>Hello</Hello><Two>one\\ntwo</Two></Language>"
-        + "<Language id=\"zh\"><Hello>你好</Hello></Language></root>";
+    const string Table = "<root><Text id=\"Hello\"><en>Hello</en><zh>你好</zh></Text>"
+        + "<Text id=\"Two\"><en>one\\ntwo</en></Text></root>";
 
     static UFLocalization MakeLocalization(TextAsset table = null)
     {

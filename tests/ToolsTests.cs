@@ -65,6 +65,7 @@ public class ToolsTests : TestHost
         Assert.Equal(-5, MathTools.FloorToIntByDivisor(-3, 5));
         Assert.Equal(new[] { 3, 4, 5 }, MathTools.GetArray(3, 3));
         Assert.Equal(new[] { 3, 4, 5, 6 }, MathTools.GetNoRepeatRandomArray(3, 4).OrderBy(n => n));
+        Assert.True(Enumerable.Range(0, 20).Select(i => MathTools.GetNoRepeatRandomArray(0, 5)[0]).Distinct().Count() > 2);
 
         CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;

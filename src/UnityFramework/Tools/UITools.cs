@@ -302,9 +302,9 @@ namespace UnityFramework.Tools
             float yOffsetScale = rootCanvasSize.y / rect.sizeDelta.y;
 
             // 根据长宽拉伸比例，判断采用哪个比例进行拉伸
-            float scale = (xOffsetScale < yOffsetScale) ? xOffsetScale : yOffsetScale;
-            // The smaller ratio keeps the aspect and fits inside the canvas, leaving space on the
-            // other axis. The same 1000x1000 rect scales by 1.08 to 1080x1080. Only sizeDelta
+            float scale = (xOffsetScale > yOffsetScale) ? xOffsetScale : yOffsetScale;
+            // The larger ratio keeps the aspect and covers the canvas, leaving no space on either
+            // axis. The same 1000x1000 rect scales by 1.92 to 1920x1920. Only sizeDelta
             // changes; position and anchors stay as they were.
             rect.sizeDelta = new Vector2(rect.sizeDelta.x * scale, rect.sizeDelta.y * scale);
         }
