@@ -42,12 +42,8 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
     {
         UFTimer uftimer = new UFTimer(timerName, duration, _loopTimes, temperary, _countFirstTime, _autoNextLoop, _ignoreTimeScale);
         // When the name is already registered, the new timer is returned but not added, so Update
-        // keeps ticking the one registered first. A timer removed earlier in the frame gives way
-        // to the new one at once.
-        if (toRemovedList.RemoveAll(name => name == timerName) > 0)
-        {
-            timerList.Remove(timerName);
-        }
+        // keeps ticking the one registered first.
+        CancelRemoval(timerName);
         if (!timerList.ContainsKey(timerName))
         {
             timerList.Add(timerName, uftimer);
@@ -66,10 +62,7 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
             uftimer.data = timersData.timersDic[uftimer.data.timerName.ToString()];
             timersData.timersDic.Remove(uftimer.data.timerName.ToString());
         }
-        if (toRemovedList.RemoveAll(name => name == timerName) > 0)
-        {
-            timerList.Remove(timerName);
-        }
+        CancelRemoval(timerName);
         if (!timerList.ContainsKey(timerName))
         {
             timerList.Add(timerName, uftimer);
@@ -84,6 +77,16 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
         if (timerList.ContainsKey(timerName))
         {
             toRemovedList.Add(timerName);
+        }
+    }
+    /// <summary>
+    /// A timer removed earlier in the frame gives way at once to a new one of the same name.
+    /// </summary>
+    private void CancelRemoval(string timerName)
+    {
+        if (toRemovedList.RemoveAll(name => name == timerName) > 0)
+        {
+            timerList.Remove(timerName);
         }
     }
     public void RestartTimer(string timerName)
