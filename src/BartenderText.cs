@@ -11,8 +11,8 @@ public class BartenderText : MonoBehaviour
 
 	private void Awake()
 	{
-		this.text = base.GetComponentInChildren<Text>();
-		this.animator = base.GetComponent<Animator>();
+		this.text = GetComponentInChildren<Text>();
+		this.animator = GetComponent<Animator>();
 	}
 
 	private void Start()

@@ -46,15 +46,15 @@ public class Player : MonoBehaviour {
 	private SpriteRenderer spriteRenderer;
 	private AudioSource audioSource;
 
-	public UnityEngine.Vector2 boundPos1;
-	public UnityEngine.Vector2 boundPos2;
+	public Vector2 boundPos1;
+	public Vector2 boundPos2;
 	bool waitingForEnd;
 	void Awake () {
-		this.spriteRenderer = base.GetComponent<SpriteRenderer >();
-		this.audioSource = base.GetComponent<AudioSource >();
+		this.spriteRenderer = GetComponent<SpriteRenderer>();
+		this.audioSource = GetComponent<AudioSource>();
 
 		this.MusicPlayer.enabled = false;
-		Invoke ("EnalbeMusic", 4);
+		Invoke ("EnableMusic", 4);
 
 		returnCode = false;
 		UFEventCenter.AddListener<Vector2>(GalveRelEvent.JoyStickOnMove, JoyStickOnMoveHandler);
@@ -67,13 +67,13 @@ public class Player : MonoBehaviour {
 		UFEventCenter.AddListener (GalveRelEvent.GameEnd, GameEndHandler);
 
 		UFEventCenter.AddListener (GalveRelEvent.TempStopMusic, TempStopMusicHandler);
-		UFEventCenter.AddListener (GalveRelEvent.RecoverMusic, RecoverSoundHandler);
+		UFEventCenter.AddListener (GalveRelEvent.RecoverMusic, RecoverMusicHandler);
 
 		Vector2[] pos = UFUnityTools.GetOrthCameraViewPoints (Camera.main);
 		this.boundPos1 = pos [0];
 		this.boundPos2 = pos [2];
 	}
-	void EnalbeMusic(){
+	void EnableMusic(){
 		MusicPlayer.enabled = true;   
 	}
 	void OnDestroy(){
@@ -87,7 +87,7 @@ public class Player : MonoBehaviour {
 		UFEventCenter.RemoveListener (GalveRelEvent.GameEnd, GameEndHandler);
 
 		UFEventCenter.RemoveListener (GalveRelEvent.TempStopMusic, TempStopMusicHandler);
-		UFEventCenter.RemoveListener (GalveRelEvent.RecoverMusic, RecoverSoundHandler);
+		UFEventCenter.RemoveListener (GalveRelEvent.RecoverMusic, RecoverMusicHandler);
 	}
 	void JoyStickOnMoveHandler(Vector2 position){
 		touchPosition = position;
@@ -110,8 +110,8 @@ public class Player : MonoBehaviour {
 	void TempStopMusicHandler(){
 		MusicPlayer.enabled = false;
 	}
-	void RecoverSoundHandler(){
-		Debug.Log ("RecoverSoundHandler");
+	void RecoverMusicHandler(){
+		Debug.Log ("RecoverMusicHandler");
 		MusicPlayer.enabled = true;
 	}
 	void SelectBeerHandler(BeerUnitData data){
@@ -176,7 +176,7 @@ public class Player : MonoBehaviour {
 		Debug.Log ("RunAnimatorOpen");
 	}
 	//When move up right joytick
-	public void MoveInRightJoyStick(UnityEngine.Vector2 weizhi){
+	public void MoveInRightJoyStick(Vector2 weizhi){
 	}
 	public void RunAnimatorStop()
 	{
@@ -200,15 +200,15 @@ public class Player : MonoBehaviour {
 		}
 		if (this.ReadyToGrab && this.MissProgress<100f)
 		{
-			float d = touchPosition.x;
-			float d2 = touchPosition.y;
+			float moveX = touchPosition.x;
+			float moveY = touchPosition.y;
 			if(waitingForEnd){
-				d = 0;
-				d2 = 0;
+				moveX = 0;
+				moveY = 0;
 			}
-			if (d != 0f || d2 != 0f)
+			if (moveX != 0f || moveY != 0f)
 			{
-				var pos = new Vector3 (d, d2, 0);
+				var pos = new Vector3 (moveX, moveY, 0);
 				this.targetPosition = this.transform.position + (pos.normalized * GameData.HAND_SPEED);
 			}
 			else
@@ -329,9 +329,9 @@ public class Player : MonoBehaviour {
 	{
 		this.SetBottles(0);
 		this.SetMissProgress(0f);
-		foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Bottle"))
+		foreach (GameObject bottle in GameObject.FindGameObjectsWithTag("Bottle"))
 		{
-			Destroy(gameObject.gameObject);
+			Destroy(bottle);
 		}
 		this.targetPosition = this.transform.position;
 		this.targetDrunkOffset = Vector3.zero;
