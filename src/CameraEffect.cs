@@ -103,8 +103,8 @@ public class CameraEffect : MonoBehaviour
         }
         else
         {
-            blurRadiusMin = GameData.BLUR_RADIU_MIN * GameData.BLUR_STRENGTH;
-            blurRadiusMax = GameData.BLUR_RADIU_MAX * GameData.BLUR_STRENGTH;
+            blurRadiusMin = GameData.BLUR_RADIUS_MIN * GameData.BLUR_STRENGTH;
+            blurRadiusMax = GameData.BLUR_RADIUS_MAX * GameData.BLUR_STRENGTH;
             this.fixedRadius = (level / 10f) * deviceCoef * GameData.BLUR_STRENGTH;
 
             this.downSample = 2;

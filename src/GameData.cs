@@ -66,8 +66,8 @@ public class GameData : UFSingleton<GameData> {
 	public static float BLUR_SPEED = 1f;
 	public static int BLUR_LEVEL_MIN = 0;
 	public static int BLUR_LEVEL_MAX = 15;
-	public static float BLUR_RADIU_MIN = 0.0f;
-	public static float BLUR_RADIU_MAX = 1f;
+	public static float BLUR_RADIUS_MIN = 0.0f;
+	public static float BLUR_RADIUS_MAX = 1f;
 	public static float BLUR_STRENGTH = 0.4f;
 	public static float MISS_ADDED_PROGRESS = 1f;
 	public static float DRUNK_SPEED = 2.5f;

@@ -54,10 +54,10 @@ public class SettingForm : UIFormBase
     {
         OnStart();
 
-        Initail();
+        Initial();
     }
 
-    void Initail()
+    void Initial()
     {
         SoundChangeHandler(AudioManager.soundOn);
         MusicChangeHandler(AudioManager.musicOn);

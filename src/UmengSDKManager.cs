@@ -58,13 +58,13 @@ public class UmengSDKManager : MonoBehaviour, ISDKManager
     #region SDK相关接口
 
     //玩家充值回调
-    public void UmentSDK_Pay(double cash, double diamonds)
+    public void UmengSDK_Pay(double cash, double diamonds)
     {
         GA.Pay(cash, GA.PaySource.AppStore, diamonds);
     }
 
     //玩家充值回调
-    public void UmentSDK_Pay(double cash, string productID, int amount, double price)
+    public void UmengSDK_Pay(double cash, string productID, int amount, double price)
     {
         GA.Pay(cash, GA.PaySource.GooglePlay, productID, amount, price);
     }

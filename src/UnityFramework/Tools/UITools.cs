@@ -224,7 +224,7 @@ namespace UnityFramework.Tools
         }
 
         /// <summary>
-        /// 根据UIFrom布局类型实现
+        /// 根据UIForm布局类型实现
         /// </summary>
         public static void SetFullScreen(RectTransform rect, bool adjustIPhoneX = false, int adjustBanner = -1)
         {
@@ -266,7 +266,7 @@ namespace UnityFramework.Tools
         }
 
         /// <summary>
-        /// 根据UIFrom布局类型实现，拉伸至全屏
+        /// 根据UIForm布局类型实现，拉伸至全屏
         /// </summary>
         public static void StretchToFullScreen(RectTransform rect)
         {
@@ -289,7 +289,7 @@ namespace UnityFramework.Tools
 
         //
         // 摘要:
-        //     根据UIFrom布局类型实现，尽量拉伸，不留黑边
+        //     根据UIForm布局类型实现，尽量拉伸，不留黑边
         public static void ExpandToFullScreen(RectTransform rect)
         {
             Canvas rootCanvas = rect.GetComponentInParent<Canvas>();

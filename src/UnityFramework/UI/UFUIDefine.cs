@@ -20,7 +20,7 @@ namespace UnityFramework.UI
         public static string ROOT_CANVAS_PREFAB_PATH = "Prefabs/UI";
 
         // UIForm预设路径
-        public static string UIFROM_PREFAB_PATH = "Prefabs/UI/UIForms";
+        public static string UIFORM_PREFAB_PATH = "Prefabs/UI/UIForms";
 
         // UI根节点名称
         public static string ROOT_CANVAS_NAME = "RootCanvas";
@@ -77,7 +77,7 @@ namespace UnityFramework.UI
         {
             // uiFormName.ToString() gives the enum member's name, so a member named Login maps to
             // Prefabs/UI/UIForms/Login, with no file extension.
-            return UFUIDefine.UIFROM_PREFAB_PATH + "/" + uiFormName.ToString();
+            return UFUIDefine.UIFORM_PREFAB_PATH + "/" + uiFormName.ToString();
         }
     }
 }
