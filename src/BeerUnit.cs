@@ -108,7 +108,7 @@ public class BeerUnit : MonoBehaviour
     {
         beerData = data;
         beerImage.sprite = data.sprite;
-        if (data.type == global::BeerType.Beer7)
+        if (data.type == BeerType.Beer7)
         {
             degreeText.fontSize = 30;
             degreeText.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-4.0f,4.8f);

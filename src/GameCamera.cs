@@ -22,8 +22,8 @@ public class GameCamera : MonoBehaviour {
 	}
 	void Start () {
 		targetDrunkPosition = new Vector3(0f, 0f, -10f);
-		this.lastDrunkMovementChange = (float)Time.time;
-		this.lastDrunkRotationChange = (float)Time.time;
+		this.lastDrunkMovementChange = Time.time;
+		this.lastDrunkRotationChange = Time.time;
 		this.targetDrunkAngle = 0f;
 
 	}
@@ -38,7 +38,7 @@ public class GameCamera : MonoBehaviour {
 		{
 			this.MaxDistance = new Vector2(((this.player.Drunkiness * GameData.BG_SHAKE_SPEED) / 2f), ((this.player.Drunkiness * GameData.BG_SHAKE_SPEED) / 4f));
 
-			if ((float)Time.time - this.lastDrunkMovementChange >= this.DrunkMovementFrequency)
+			if (Time.time - this.lastDrunkMovementChange >= this.DrunkMovementFrequency)
 			{
 				this.lastDrunkMovementChange = Time.time;
 				this.targetDrunkPosition = new Vector3(Random.Range(this.MaxDistance.x * -1f, this.MaxDistance.x), Random.Range(this.MaxDistance.y * -1f, this.MaxDistance.y), -10f);
@@ -46,9 +46,9 @@ public class GameCamera : MonoBehaviour {
 
 			this.MaxRotationAngle = ((this.player.Drunkiness * GameData.BG_SHAKE_SPEED));
 
-			if ((float)Time.time - this.lastDrunkRotationChange >= this.DrunkRotationFrequency)
+			if (Time.time - this.lastDrunkRotationChange >= this.DrunkRotationFrequency)
 			{
-				this.lastDrunkRotationChange = (float)Time.time;
+				this.lastDrunkRotationChange = Time.time;
 				this.targetDrunkAngle = Random.Range(this.MaxRotationAngle * -1f, this.MaxRotationAngle);
 			}
 		}

@@ -7,16 +7,14 @@ using System.Collections.Generic;
 
 public class HttpUtils : MonoBehaviour {
 	private static string GetGuid(){
-		Guid guid = new Guid ();
-		guid = Guid.NewGuid ();
-		return guid.ToString ();
+		return Guid.NewGuid ().ToString ();
 	}
 	//生成16进制guid
 	public static string GuidTo16String()
 	{
 		long i = 1;
 		foreach (uint b in Guid.NewGuid().ToByteArray()){
-			i *= ((int)b + 1);
+			i *= (b + 1);
 		}
 		return string.Format("{0:x}", i - DateTime.Now.Ticks);
 	}

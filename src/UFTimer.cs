@@ -253,9 +253,9 @@ public class UFTimer {
         // unscaledDeltaTime keeps counting while Time.timeScale is 0, for example during a pause.
         if (data.ignoreTimeScale)
         {
-            data.currentTime += (double)Time.unscaledDeltaTime;
+            data.currentTime += Time.unscaledDeltaTime;
         }else{
-			data.currentTime += (double)Time.deltaTime;
+			data.currentTime += Time.deltaTime;
 		}
 
         // Time that overshoots endTime in the last frame is dropped, because RestartTimer starts

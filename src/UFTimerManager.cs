@@ -57,10 +57,10 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
         // Saved data is handed over once per name and then dropped from the saved set, so a second
         // call with the same name starts from fresh data. The handed-over object is the same
         // TimerData that the timer restored under that name in Initial uses.
-        if (timersData.timersDic.ContainsKey(uftimer.data.timerName.ToString()))
+        if (timersData.timersDic.ContainsKey(uftimer.data.timerName))
         {
-            uftimer.data = timersData.timersDic[uftimer.data.timerName.ToString()];
-            timersData.timersDic.Remove(uftimer.data.timerName.ToString());
+            uftimer.data = timersData.timersDic[uftimer.data.timerName];
+            timersData.timersDic.Remove(uftimer.data.timerName);
         }
         CancelRemoval(timerName);
         if (!timerList.ContainsKey(timerName))
@@ -96,7 +96,7 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
         {
             timer.RestartTimer();
         }else{
-			Debug.LogError("指定的计时器不存在:"+timerName.ToString());
+			Debug.LogError("指定的计时器不存在:"+timerName);
 		}
     }
     public UFTimer GetTimer(string timerName)
@@ -155,7 +155,7 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
             {
                 continue;
             }
-            timersDataForSaveTemp.timersDic.Add(pair.Key.ToString(), pair.Value.data);
+            timersDataForSaveTemp.timersDic.Add(pair.Key, pair.Value.data);
             Debug.Log("保存计时器:"+pair.Key);
         }
 

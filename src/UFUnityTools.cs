@@ -154,8 +154,8 @@ public class UFUnityTools
         // Halves the angle and builds (axis times sine, cosine) from it, the usual axis-angle
         // form. The axis should be unit length, or the quaternion will not be normalised.
         angle /= 2;
-        Quaternion num = new Quaternion(axis.x * Mathf.Sin((float)(0.0174532924f * angle)), axis.y * Mathf.Sin((float)(0.0174532924f * angle)), axis.z * Mathf.Sin((float)(0.0174532924f * angle)), Mathf.Cos((float)(0.0174532924f * angle)));
-        return num;
+        Quaternion quaternion = new Quaternion(axis.x * Mathf.Sin(Mathf.Deg2Rad * angle), axis.y * Mathf.Sin(Mathf.Deg2Rad * angle), axis.z * Mathf.Sin(Mathf.Deg2Rad * angle), Mathf.Cos(Mathf.Deg2Rad * angle));
+        return quaternion;
     }
 
     /// <summary>

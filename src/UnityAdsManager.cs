@@ -17,9 +17,7 @@ public class UnityAdsManager : MonoBehaviour, ISDKManager
 
     public void Initial()
     {
-        string gameId = null;
-
-        gameId = SDKData.UNITY_KEY_ANDROID;
+        string gameId = SDKData.UNITY_KEY_ANDROID;
 
         if (!Advertisement.isSupported)
         {
