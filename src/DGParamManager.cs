@@ -76,13 +76,13 @@ public class DGParamManager : Singleton<DGParamManager>
                     paramsData = data;
                 }
 
-                var tS = "获取在线参数:";
+                var log = "获取在线参数:";
                 // Logs every name/value pair of the active set in one line.
                 foreach (var item in paramsData.dataList)
                 {
-                    tS += " || " + item.name + " : " + item.value;
+                    log += " || " + item.name + " : " + item.value;
                 }
-                Debug.Log(tS);
+                Debug.Log(log);
             });
         });
     }

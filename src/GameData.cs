@@ -195,17 +195,16 @@ public class GameData : UFSingleton<GameData> {
 	/// 解锁隐藏款 牛啤5
 	/// </summary>
 	void BeerUnlockHandler(){
-		// Leaves early if Beer7 is already unlocked. GetBeerLockState returns true for a locked
-		// beer, so isUnLock actually holds the locked flag, and condition stays true only when
-		// every other BeerType is unlocked.
+		// Leaves early if Beer7 is already unlocked. condition stays true only when every other
+		// BeerType is unlocked.
 		if(!GetBeerLockState(BeerType.Beer7)) return;
 		var condition = true;
 		foreach(BeerType bType in Enum.GetValues(typeof(BeerType))){
 			if(bType == BeerType.Beer7){
 				continue;
 			}else{
-				var isUnLock = GetBeerLockState(bType);
-				if(isUnLock) condition = false;
+				var isLocked = GetBeerLockState(bType);
+				if(isLocked) condition = false;
 			}
 		}
 		if(condition){

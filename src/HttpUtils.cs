@@ -117,12 +117,12 @@ public class HttpUtils : MonoBehaviour {
 	}
 	public static string GetDicStringFormat(Dictionary<string,string> paramsDic){
 		string str = string.Empty;
-		bool firstTime = false;
+		bool notFirst = false;
 		foreach (KeyValuePair<string,string> kvp in paramsDic) {
-			if (firstTime) {
+			if (notFirst) {
 				str += "&";
 			} else {
-				firstTime = true;
+				notFirst = true;
 			}
 			str += (Uri.EscapeDataString(kvp.Key) + "=" + Uri.EscapeDataString(kvp.Value));
 		}

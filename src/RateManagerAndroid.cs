@@ -64,8 +64,8 @@ public class RateManagerAndroid : MonoBehaviour, IRateManager
         
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject jj_1 = new AndroidJavaObject("com.zalvinia.rateus.JavaRateus");
-        jj_1.CallStatic("app_launched", jo);
+        AndroidJavaObject javaRateus = new AndroidJavaObject("com.zalvinia.rateus.JavaRateus");
+        javaRateus.CallStatic("app_launched", jo);
     }
     
     /// <summary>

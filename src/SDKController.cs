@@ -216,7 +216,7 @@ public class SDKController : Singleton<SDKController>
     {
         if (_rate.NeedToShowRate())
         {
-            _rate.Rate((bool succrss) =>
+            _rate.Rate((bool success) =>
                 {
                 });
         }

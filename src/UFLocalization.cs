@@ -144,19 +144,19 @@ public class UFLocalization : UFSingleton<UFLocalization>
         XMLReader xmlReader = new XMLReader();
         // Expects the document's first child to hold one element per text row. Each row has an id
         // attribute and one child element per language.
-        XMLNode mUI_Data = xmlReader.read(xmlText).children[0] as XMLNode;
-        foreach (XMLNode idNode in mUI_Data.children)
+        XMLNode table = xmlReader.read(xmlText).children[0] as XMLNode;
+        foreach (XMLNode idNode in table.children)
         {
             //获取每一行的数据
-            Dictionary<string, string> lineIds = new Dictionary<string, string>();
+            Dictionary<string, string> row = new Dictionary<string, string>();
             foreach (XMLNode langNode in idNode.children)
             {
                 // Add throws on a tag repeated within one row, and the Add below throws on a
                 // repeated id. Rows therefore need unique ids and one element per language.
-                lineIds.Add(langNode.tagName, langNode.cdata);
+                row.Add(langNode.tagName, langNode.cdata);
             }
 
-            localizationDic.Add(idNode.attributes["id"], lineIds);
+            localizationDic.Add(idNode.attributes["id"], row);
         }
     }
     #endregion

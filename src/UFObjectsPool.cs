@@ -189,12 +189,12 @@ public class UFObjectsPool : UFSingleton<UFObjectsPool>
         // Parenting under the container keeps idle copies grouped outside the scene hierarchy that
         // uses them.
         go.transform.SetParent(container);
-        CacheObjectData obj_onj = go.GetComponent<CacheObjectData>();
-        if (obj_onj == null)
+        CacheObjectData cacheData = go.GetComponent<CacheObjectData>();
+        if (cacheData == null)
         {
-            obj_onj = go.AddComponent<CacheObjectData>();
+            cacheData = go.AddComponent<CacheObjectData>();
         }
-        obj_onj.tags = tags;
+        cacheData.tags = tags;
         go.SetActive(false);
     }
 

@@ -52,12 +52,12 @@ public class UFScreenShot : UFSingleton<UFScreenShot> {
             if (!Directory.Exists(path))
                 Directory.CreateDirectory(path);
 
-            string filePath = SDKData.SHARE_SCREEN_SHOT_NAME;
+            string fileName = SDKData.SHARE_SCREEN_SHOT_NAME;
             byte[] bytes = tex.EncodeToPNG();
             // The file name is the same each time, so each capture overwrites the previous file.
-            File.WriteAllBytes(path + filePath, bytes);
+            File.WriteAllBytes(path + fileName, bytes);
             if (_OnScreenShotFinish != null)
-                _OnScreenShotFinish(path + filePath);
+                _OnScreenShotFinish(path + fileName);
         }
     }
 }

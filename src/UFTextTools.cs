@@ -35,24 +35,24 @@ public class UFTextTools
 
     public static int[] GetIntArrayFromString(string content, char splitChar)
     {
-        string[] eachs = content.Split(splitChar);
-        int[] outputArray = new int[eachs.Length];
+        string[] parts = content.Split(splitChar);
+        int[] outputArray = new int[parts.Length];
         for(int i=0;i<outputArray.Length;i++)
         {
             // int.Parse throws on an empty piece, such as the one after a trailing delimiter.
-            outputArray[i] = int.Parse(eachs[i]);
+            outputArray[i] = int.Parse(parts[i]);
         }
         return outputArray;
     }
 
     public static float[] GetFloatArrayFromString(string content, char splitChar)
     {
-        string[] eachs = content.Split(splitChar);
-        float[] outputArray = new float[eachs.Length];
+        string[] parts = content.Split(splitChar);
+        float[] outputArray = new float[parts.Length];
         for(int i=0;i<outputArray.Length;i++)
         {
             // float.Parse reads the decimal separator of the current culture.
-            outputArray[i] = float.Parse(eachs[i]);
+            outputArray[i] = float.Parse(parts[i]);
         }
         return outputArray;
     }

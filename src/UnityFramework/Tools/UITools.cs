@@ -178,12 +178,12 @@ namespace UnityFramework.Tools
         {
             Vector2 rectSize = new Vector2(rect.sizeDelta.x * rect.localScale.x, rect.sizeDelta.y * rect.localScale.y);
             // The corner is computed the same way as the bottom-left in GetRectVertexPosition.
-            Vector2 leftTop = rect.anchoredPosition + new Vector2(-rect.pivot.x * rectSize.x, -rect.pivot.y * rectSize.y);
+            Vector2 leftBottom = rect.anchoredPosition + new Vector2(-rect.pivot.x * rectSize.x, -rect.pivot.y * rectSize.y);
             // 如果sizeDelta为负值，则将预设的基础上再加上sizeDelta
-            leftTop += new Vector2(rectSize.x < 0 ? rectSize.x : 0, rectSize.y < 0 ? rectSize.y : 0);
+            leftBottom += new Vector2(rectSize.x < 0 ? rectSize.x : 0, rectSize.y < 0 ? rectSize.y : 0);
             // Converted to 0..1 fractions of the canvas, with (0,0) at the bottom-left and
             // (0.5,0.5) at the centre.
-            leftTop = UIPositionToScreenPosition(leftTop);
+            leftBottom = UIPositionToScreenPosition(leftBottom);
 
             Canvas rootCanvas = rect.GetComponentInParent<Canvas>();
             Vector2 rootCanvasSize = rootCanvas.GetComponent<RectTransform>().sizeDelta;
@@ -192,7 +192,7 @@ namespace UnityFramework.Tools
             // Dividing by the root canvas sizeDelta gives fractions: a 540x960 rect on a 1080x1920
             // canvas gives 0.5 by 0.5. With no Canvas above rect, rootCanvas is null and this
             // throws.
-            return new Rect(leftTop.x, leftTop.y, rect.rect.width / rootCanvasSize.x, rect.rect.height / rootCanvasSize.y);
+            return new Rect(leftBottom.x, leftBottom.y, rect.rect.width / rootCanvasSize.x, rect.rect.height / rootCanvasSize.y);
         }
 
         /// <summary>
