@@ -163,8 +163,8 @@ public class DGParamManager : Singleton<DGParamManager>
     /// <returns></returns>
     DGParamsData GetParamsFromLocal()
     {
-        var str = PlayerPrefs.GetString("DGParams", string.Empty);
-        // Reads the JSON that SaveParamsToLocal wrote under the same "DGParams" key.
+        var str = PlayerPrefs.GetString(ParamsDefine.DGPARAMS_SAVE_STRING, string.Empty);
+        // Reads the JSON that SaveParamsToLocal wrote under the same key.
         DGParamsData dataJson = JsonMapper.ToObject<DGParamsData>(str);
         return dataJson;
     }
@@ -176,7 +176,7 @@ public class DGParamManager : Singleton<DGParamManager>
     {
         // Serialized and flushed right away so the cache survives a restart.
         string str = JsonMapper.ToJson(pData);
-        PlayerPrefs.SetString("DGParams", str);
+        PlayerPrefs.SetString(ParamsDefine.DGPARAMS_SAVE_STRING, str);
         PlayerPrefs.Save();
     }
 }
