@@ -1,4 +1,4 @@
-// Rules that the playing jobs rest on: unlocks, best score, game end, caps, controls, persistence.
+// Rules that play rests on: unlocks, best score, game end, caps, controls, persistence.
 using System;
 using System.IO;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Jobs 22-29: events, UI manager and animations, UITools, timers, pool, localization, screenshot.
+// The framework: events, UI manager and animations, UITools, timers, pool, localization, screenshot.
 using System;
 using System.IO;
 using UnityEngine;
@@ -37,7 +37,6 @@ public class FrameworkTests : TestHost
 
     static UIFormBase Form(string path) { return Find("RootCanvas/" + path + "(Clone)").GetComponent<UIFormBase>(); }
 
-    // Job 22
     [Fact]
     public void EventsReachListenersUntilRemoved()
     {
@@ -56,7 +55,6 @@ public class FrameworkTests : TestHost
         Assert.Equal(7, got);
     }
 
-    // Job 23
     [Fact]
     public void UIManagerShowsClosesFormsAndMapsPositions()
     {
@@ -137,7 +135,6 @@ public class FrameworkTests : TestHost
         Assert.Equal(Vector3.zero, intact.transform.localScale);
     }
 
-    // Job 24
     [Fact]
     public void NoneAnimationCallsBackAndYoyoScaleLoops()
     {
@@ -181,7 +178,6 @@ public class FrameworkTests : TestHost
         Assert.Equal(0f, form.canvasGroup.alpha);
     }
 
-    // Job 25
     [Fact]
     public void UIToolsBuildAndTintImages()
     {
@@ -231,7 +227,6 @@ public class FrameworkTests : TestHost
         Assert.Equal(new Vector2(1920, 1920), rect.sizeDelta); // covers the canvas: no black edge
     }
 
-    // Job 26
     [Fact]
     public void TimerManagerTicksExtendsAndRemoves()
     {
@@ -312,7 +307,6 @@ public class FrameworkTests : TestHost
         Assert.Equal(1, rounds);
     }
 
-    // Job 27
     [Fact]
     public void PoolHandsOutAndTakesBackCopies()
     {
@@ -356,7 +350,6 @@ public class FrameworkTests : TestHost
         return loc;
     }
 
-    // Job 28
     [Fact]
     public void LocalizationPicksLanguageAndText()
     {
@@ -389,7 +382,6 @@ public class FrameworkTests : TestHost
         Assert.Equal(string.Empty, loc.GetLocalizationText("Missing"));
     }
 
-    // Job 29
     [Fact]
     public void ScreenShotWritesPngAndPassesPath()
     {

@@ -1,4 +1,4 @@
-// Playing jobs 1 to 14: each through the loaded game scene, as the example program runs it.
+// Playing: each test through the loaded game scene, as the example program runs it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,7 +63,7 @@ static class Bar
 public class PlayingTests : TestHost
 {
     [Fact]
-    public void LaunchOpensMenuAndStartsManagers() // Job 1
+    public void LaunchOpensMenuAndStartsManagers()
     {
         Bar.Launch();
         Seconds(2.9f - Time.time);
@@ -85,7 +85,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void StartButtonResetsThePlayerAndShowsABackground() // Job 2
+    public void StartButtonResetsThePlayerAndShowsABackground()
     {
         Bar.Launch();
         Seconds(1);
@@ -106,7 +106,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void DragMovesTheHandWithinTheView() // Job 3
+    public void DragMovesTheHandWithinTheView()
     {
         Bar.StartRound();
         Player hand = Bar.Hand;
@@ -125,7 +125,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void ReleaseOverBottleCountsADrink() // Job 4
+    public void ReleaseOverBottleCountsADrink()
     {
         Bar.StartRound();
         Player hand = Bar.Hand;
@@ -143,7 +143,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void ThirdMissEndsTheGameAndRestartPlaysAgain() // Job 5
+    public void ThirdMissEndsTheGameAndRestartPlaysAgain()
     {
         Bar.StartRound();
         Bar.Grab();
@@ -169,7 +169,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void CameraBlursAndShakesWithDrunkenness() // Job 6
+    public void CameraBlursAndShakesWithDrunkenness()
     {
         Bar.StartRound();
         GameObject camera = Find("Main Camera");
@@ -193,7 +193,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void ChoosingAnUnlockedBeerSetsDegreeAndBottle() // Job 7
+    public void ChoosingAnUnlockedBeerSetsDegreeAndBottle()
     {
         Bar.Launch();
         Seconds(1);
@@ -211,7 +211,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void BeersUnlockByVideoAndShareButNotUnpaid() // Job 8
+    public void BeersUnlockByVideoAndShareButNotUnpaid()
     {
         Bar.Launch();
         Seconds(1);
@@ -235,7 +235,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void SettingSwitchesFlipPersistAndOpenPages() // Job 9
+    public void SettingSwitchesFlipPersistAndOpenPages()
     {
         Bar.Launch();
         Seconds(1);
@@ -266,7 +266,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void PlayAudioPlaysCachedClipsWhileSoundIsOn() // Job 10
+    public void PlayAudioPlaysCachedClipsWhileSoundIsOn()
     {
         Bar.Launch();
         Frames(1);
@@ -284,7 +284,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void AdsPauseAndRecoverTheMusic() // Job 11
+    public void AdsPauseAndRecoverTheMusic()
     {
         Bar.Launch();
         Seconds(4.1f);
@@ -297,7 +297,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void BartenderTipsAndFullCutoffMeterEndThePanel() // Job 12
+    public void BartenderTipsAndFullCutoffMeterEndThePanel()
     {
         Bar.Launch();
         Frames(2);
@@ -323,7 +323,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void TransitionCallsBackAndHidesAtTheEnd() // Job 13
+    public void TransitionCallsBackAndHidesAtTheEnd()
     {
         Bar.Launch();
         Frames(1);
@@ -346,7 +346,7 @@ public class PlayingTests : TestHost
     }
 
     [Fact]
-    public void BackgroundsFollowChangesAndFitTheScreen() // Job 14
+    public void BackgroundsFollowChangesAndFitTheScreen()
     {
         EngineHost.SetScreen(1125, 2436);
         Bar.Launch();

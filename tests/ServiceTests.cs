@@ -1,4 +1,4 @@
-// Services (jobs 15 to 21): online parameters, ads, rate, share, analytics, purchase and
+// Services: online parameters, ads, rate, share, analytics, purchase and
 // leaderboard, items config.
 using System;
 using System.Collections.Generic;
@@ -90,7 +90,6 @@ public class ServiceTests : TestHost
             + Count(printed, "[UnityAds] showing video ");
     }
 
-    // Job 15
     [Fact]
     public void OnlineParametersAreFetchedAndCached()
     {
@@ -135,7 +134,6 @@ public class ServiceTests : TestHost
         }
     }
 
-    // Job 16
     [Fact]
     public void VideoAdRewardsAndPausesTheMusic()
     {
@@ -232,7 +230,6 @@ public class ServiceTests : TestHost
         }
     }
 
-    // Job 17
     [Fact]
     public void RateCallsAndroidAndRemembersTheRating()
     {
@@ -258,7 +255,6 @@ public class ServiceTests : TestHost
         Assert.False(sdk.NeedToShowRate());
     }
 
-    // Job 18
     [Fact]
     public void ShareWritesTheShareImageAndAnswers()
     {
@@ -286,7 +282,6 @@ public class ServiceTests : TestHost
         Assert.True(shared);
     }
 
-    // Job 19
     [Fact]
     public void UmengStartsAndPassesPagesOn()
     {
@@ -304,7 +299,6 @@ public class ServiceTests : TestHost
             Array.ConvertAll(calls, l => l.TrimEnd('\r')));
     }
 
-    // Job 20
     [Fact]
     public void PurchaseAndLeaderboardReachTheirStandIns()
     {
@@ -322,7 +316,6 @@ public class ServiceTests : TestHost
         Assert.Contains("[GameCenter] leaderboard " + SDKData.LEADERBOARD_ID + ": best score 7", printed);
     }
 
-    // Job 21
     [Fact]
     public void ItemsConfigIsRead()
     {

@@ -1,4 +1,4 @@
-// Jobs 30-38: Unity, math and text tools, logging, HTTP, selection frame, link clicks, type check,
+// Tools: Unity, math and text tools, logging, HTTP, selection frame, link clicks, type check,
 // the managers' container and the main-thread queue.
 using System;
 using System.Globalization;
@@ -16,7 +16,6 @@ using Xunit;
 
 public class ToolsTests : TestHost
 {
-    // Job 30
     [Fact]
     public void UnityToolsFindToggleDestroyAndDescribeDevice()
     {
@@ -52,7 +51,6 @@ public class ToolsTests : TestHost
         Assert.Equal(DateTime.Now.DayOfWeek == DayOfWeek.Sunday, UFUnityTools.IsNextWeek());
     }
 
-    // Job 31
     [Fact]
     public void MathAndTextTools()
     {
@@ -103,7 +101,6 @@ public class ToolsTests : TestHost
         Assert.Equal(sorted, MathTools.MergeSort(source, 0, source.Length - 1));
     }
 
-    // Job 32
     [Fact]
     public void LogFormsProfilerAndSdkLog()
     {
@@ -138,7 +135,6 @@ public class ToolsTests : TestHost
         }
     }
 
-    // Job 33
     [Fact]
     public void HttpGetPostAndAsyncGetReachTheServer()
     {
@@ -177,7 +173,6 @@ public class ToolsTests : TestHost
         Assert.True(serving.Join(5000));
     }
 
-    // Job 34
     [Fact]
     public void SelectionFrameFollowsTheDrag()
     {
@@ -203,7 +198,6 @@ public class ToolsTests : TestHost
         Assert.False(box.gameObject.activeSelf);
     }
 
-    // Job 35
     [Fact]
     public void ClickTestLogsClickedLinkWhileEnabled()
     {
@@ -215,7 +209,6 @@ public class ToolsTests : TestHost
         Assert.DoesNotContain("点击了", Printed(() => text.ClickLink(0)));
     }
 
-    // Job 36
     [Fact]
     public void IsSameOrSubclassOf()
     {
@@ -225,7 +218,6 @@ public class ToolsTests : TestHost
         Assert.False(typeof(InlineText.HrefClickEvent).IsSameOrSubclassOf(typeof(IDisposable)));
     }
 
-    // Job 37
     [Fact]
     public void ContainerSurvivesSceneLoadsOnlyOnce()
     {
@@ -252,7 +244,6 @@ public class ToolsTests : TestHost
         }
     }
 
-    // Job 38
     [Fact]
     public void ThreadLoomRunsQueuedWorkOnMainThread()
     {
