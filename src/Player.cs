@@ -242,7 +242,7 @@ public class Player : MonoBehaviour {
 			{
 				this.ReadyToGrab = false;
 
-				this.SetBottles(this.Bottles += 1);
+				this.SetBottles(this.Bottles + 1);
 				this.SetDrunkiness((this.Bottles / 20f) * GameData.DRUNK_SPEED * this.currentBeerDegree);
 				this.spriteRenderer.sprite = this.HandGrabSprite;
 				this.GrabOutline.SetActive(true);
