@@ -89,28 +89,7 @@ public class HttpUtils : MonoBehaviour {
 	public static void AsyncHttpGet(string url,Dictionary<string,string> paramsDic, Action<string> callback)
 	{
 		System.Threading.Thread thd = new System.Threading.Thread(() => {
-			string resultStr = string.Empty;
-
-			try{
-				if(paramsDic != null && paramsDic.Count>0){
-					string dicStr = GetDicStringFormat(paramsDic);
-					url = url+"?"+dicStr;
-				}
-				Debug.Log ("HttpGet URL:"+url);
-				HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;    
-				request.Method = "GET";    
-				request.ContentType = "text/html;charset=UTF-8;";    
-				HttpWebResponse WebRes = request.GetResponse() as HttpWebResponse;
-				Stream responseStream = WebRes.GetResponseStream();    
-				StreamReader reader = new StreamReader(responseStream, Encoding.GetEncoding("utf-8"));
-				resultStr = reader.ReadToEnd();
-				reader.Close();
-				WebRes.Close();
-			}catch{
-				Debug.LogError("网络异常(HttpGet)");
-			}
-			callback(resultStr);
-			return;
+			callback(HttpGet(url, paramsDic));
 		});
 		thd.Start ();
 
